@@ -1,0 +1,28 @@
+// The start: does the part of the game, BepInEx, a server and one player on the stand-ins, and prints what comes back.
+using System.Reflection;
+using BepInEx;
+using Jotunn.Configs;
+using Jotunn.Managers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+GameObject loader = new GameObject { name = "BepInEx" };
+loader.AddComponent(typeof(Bell).Assembly.GetTypes().First(type => type.GetCustomAttribute<BepInPlugin>() != null));
+new Game().Start();
+SynchronizationManager.Synchronize(true);
+SynchronizationManager.Synchronize(false);
+
+GameObject prefab = PieceManager.Instance.GetPiece("bell").PiecePrefab;
+PieceConfig config = PieceManager.Instance.GetPiece("bell").PieceConfig;
+Console.WriteLine($"Piece {prefab.name}: {config.PieceTable} table, at {config.CraftingStation}, for "
+    + string.Join(", ", config.Requirements.Select(requirement => $"{requirement.Amount} {requirement.Item}{(requirement.Recover ? " (recovered)" : "")}")));
+
+Bell bell = Object.Instantiate(prefab).GetComponent<Bell>();
+Object.Instantiate(prefab);
+Console.WriteLine($"Hover text: {bell.GetHoverText()}");
+Console.WriteLine($"Used at once: {bell.Interact()}");
+while (Time.realtimeSinceStartup <= 6f)
+    Thread.Sleep(100);
+Console.WriteLine($"Used after six seconds: {bell.Interact()}");
+Console.WriteLine($"Used again at once: {bell.Interact()}");
+Object.Destroy(loader);

@@ -2,6 +2,7 @@
 using System.Reflection;
 using BepInEx;
 using Jotunn.Configs;
+using Jotunn.Entities;
 using Jotunn.Managers;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -12,8 +13,9 @@ new Game().Start();
 SynchronizationManager.Synchronize(true);
 SynchronizationManager.Synchronize(false);
 
-GameObject prefab = PieceManager.Instance.GetPiece("bell").PiecePrefab;
-PieceConfig config = PieceManager.Instance.GetPiece("bell").PieceConfig;
+CustomPiece piece = PieceManager.Instance.GetPiece("bell");
+GameObject prefab = piece.PiecePrefab;
+PieceConfig config = piece.PieceConfig;
 Console.WriteLine($"Piece {prefab.name}: {config.PieceTable} table, at {config.CraftingStation}, for "
     + string.Join(", ", config.Requirements.Select(requirement => $"{requirement.Amount} {requirement.Item}{(requirement.Recover ? " (recovered)" : "")}")));
 

@@ -54,10 +54,11 @@ namespace BepInEx.Configuration
     public class ConfigFile(string path)
     {
         public bool SaveOnConfigSet;
+        readonly string[] lines = File.Exists(path) ? File.ReadAllLines(path) : [];
 
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, ConfigDescription description)
         {
-            string[] line = File.Exists(path) ? File.ReadLines(path).Select(text => text.Split('=')).FirstOrDefault(pair => pair[0].Trim() == key) : null;
+            string[] line = lines.Select(text => text.Split('=')).FirstOrDefault(pair => pair[0].Trim() == key);
             return new ConfigEntry<T> { Value = line == null ? defaultValue : (T)Convert.ChangeType(line[1].Trim(), typeof(T)) };
         }
     }

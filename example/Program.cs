@@ -1,4 +1,4 @@
-// The start: does the part of the game, BepInEx, a server and one player on the stand-ins, and prints what comes back.
+// The start: does the part of the game, BepInEx, a server and two players on the stand-ins, and prints what comes back.
 using System.Reflection;
 using BepInEx;
 using Jotunn.Configs;
@@ -19,7 +19,9 @@ PieceConfig config = piece.PieceConfig;
 Console.WriteLine($"Piece {prefab.name}: {config.PieceTable} table, at {config.CraftingStation}, for "
     + string.Join(", ", config.Requirements.Select(requirement => $"{requirement.Amount} {requirement.Item}{(requirement.Recover ? " (recovered)" : "")}")));
 
+ZDO.creatorID = 1;
 Bell bell = Object.Instantiate(prefab).GetComponent<Bell>();
+ZDO.creatorID = 2;
 Object.Instantiate(prefab);
 Console.WriteLine($"Hover text: {bell.GetHoverText()}");
 Console.WriteLine($"Used at once: {bell.Interact()}");

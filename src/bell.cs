@@ -65,7 +65,7 @@ public class Bell : MonoBehaviour, Hoverable, Interactable
             // Sent to everybody, including this peer, so the local ring also arrives through the
             // RPC handler rather than by calling RingBell directly.
             ZRoutedRpc.instance.InvokeRoutedRPC(ZNetView.Everybody,"Christianity_Bell",
-                m_nview.GetZDO().m_uid.ID);
+                m_nview.GetZDO().m_uid);
             return true;
         }
         return false;

@@ -29,13 +29,16 @@ public class ItemDrop : MonoBehaviour
 
 public struct ZDOID
 {
+    public long UserID;
     public uint ID;
 }
 
 public class ZDO
 {
-    static uint lastID;
-    public ZDOID m_uid = new ZDOID { ID = ++lastID };
+    // The player that creates the next ZDOs; each player counts its own IDs.
+    public static long creatorID;
+    static readonly Dictionary<long, uint> lastIDs = new();
+    public ZDOID m_uid = new ZDOID { UserID = creatorID, ID = lastIDs[creatorID] = lastIDs.GetValueOrDefault(creatorID) + 1 };
 }
 
 public class ZNetView : MonoBehaviour

@@ -26,17 +26,16 @@ namespace BellNS
         public static ConfigEntry<int> BellMaxRadiusConfig;
         
         /// <summary>
-        /// Matches bells by the ID of their ZDO uid; the RPC carries it as an int, so the sender's
-        /// long is narrowed before sending.
+        /// Matches bells by their whole ZDO uid, creator and ID, which the RPC carries.
         /// </summary>
-        private static void Christianity_Bell(long sender, int instanceId)
+        private static void Christianity_Bell(long sender, ZDOID uid)
         {
             // Scans every loaded Bell on each ring; bells not loaded on this peer are simply not
             // found and stay silent.
             foreach (Bell bell in FindObjectsOfType<Bell>())
             {
                 ZDO zdo = bell.GetComponent<ZNetView>().GetZDO();
-                if (zdo != null && instanceId == (long)zdo.m_uid.ID)
+                if (zdo != null && uid.Equals(zdo.m_uid))
                 {
                     bell.RingBell();
                 }
@@ -169,8 +168,8 @@ namespace BellNS
             /// </summary>
             private static void Prefix()
             {
-                ZRoutedRpc.instance.Register<int>(
-                    "Christianity_Bell", new Action<long, int>(Christianity_Bell));
+                ZRoutedRpc.instance.Register<ZDOID>(
+                    "Christianity_Bell", new Action<long, ZDOID>(Christianity_Bell));
             }
         }
         

@@ -91,8 +91,8 @@ namespace BellNS
             Config.SaveOnConfigSet = true;
             // Used as AudioSource minDistance; should stay below the max radius for the falloff
             // between them to apply.
-            BellMinRadiusConfig = Config.Bind("Client config", "BellSoundMinRadius", (int)20, new ConfigDescription("Radius the bell sound is heard at max level"));
-            BellMaxRadiusConfig = Config.Bind("Client config", "BellSoundMaxRadius", (int)100, new ConfigDescription("Radius the bell sound flattens out to 0"));
+            BellMinRadiusConfig = Config.Bind("Client config", "BellSoundMinRadius", 20, new ConfigDescription("Radius the bell sound is heard at max level"));
+            BellMaxRadiusConfig = Config.Bind("Client config", "BellSoundMaxRadius", 100, new ConfigDescription("Radius the bell sound flattens out to 0"));
             
             SynchronizationManager.OnConfigurationSynchronized += (obj, attr) =>
             {

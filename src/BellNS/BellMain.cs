@@ -169,7 +169,7 @@ namespace BellNS
             private static void Prefix()
             {
                 ZRoutedRpc.instance.Register<ZDOID>(
-                    "Christianity_Bell", new Action<long, ZDOID>(Christianity_Bell));
+                    "Christianity_Bell", Christianity_Bell);
             }
         }
         

@@ -59,7 +59,7 @@ public class ZRoutedRpc
     readonly Dictionary<string, Action<long, object>> handlers = new();
 
     public void Register<T>(string name, Action<long, T> handler) =>
-        handlers[name] = (sender, parameter) => handler(sender, (T)Convert.ChangeType(parameter, typeof(T)));
+        handlers[name] = (sender, parameter) => handler(sender, (T)parameter);
 
     // With one peer, everybody is this peer, and it is also the sender.
     public void InvokeRoutedRPC(long target, string name, params object[] parameters)
